@@ -49,7 +49,6 @@ public static class Program
 
         Home home = new GameObject("HomeScreen").AddComponent<Home>();
         home.HomeScreen = home.gameObject;
-        Add("play", home.HomeScreen).AddComponent<Animation>();
         Add("FakeScore", home.HomeScreen);
         home.SoundOn = Add("SoundOn", home.HomeScreen);
         home.SoundOff = Add("SoundOff", home.HomeScreen);

@@ -16,12 +16,7 @@ namespace GooglePlayGames
         public ILocalUser localUser => this;
 
         // Makes the one platform Social's active platform.
-        public static PlayGamesPlatform Activate()
-        {
-            instance ??= new();
-            Social.Active = instance;
-            return instance;
-        }
+        public static void Activate() => Social.Active = instance ??= new();
 
         public void Authenticate(Action<bool> callback)
         {

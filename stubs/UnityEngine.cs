@@ -67,7 +67,7 @@ namespace UnityEngine
             Engine.Objects.Add(this);
         }
 
-        public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         string path => transform.parent == null ? name : transform.parent.gameObject.path + "/" + name;
 
@@ -172,7 +172,7 @@ namespace UnityEngine
         public static void InitState(int seed) => random = new System.Random(seed);
     }
 
-    public record struct Color(float r, float g, float b, float a = 1f);
+    public record struct Color(float r, float g, float b);
 
     public static class Time
     {
