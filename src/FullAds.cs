@@ -23,4 +23,9 @@ public class FullAds : MonoBehaviour {
             interstitial.Show();
         }
 	}
+
+    void OnDestroy ()
+    {
+        interstitial.Destroy ();
+    }
 }

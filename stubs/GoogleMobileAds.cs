@@ -29,5 +29,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => loaded = true;
         public bool IsLoaded() => loaded;
         public void Show() => Console.WriteLine($"Interstitial {adUnitId} shows");
+        public void Destroy() => Console.WriteLine($"Interstitial {adUnitId} destroyed");
     }
 }

@@ -19,6 +19,7 @@ namespace UnityEngine
         public static void Destroy(Object o)
         {
             o.destroyed = true;
+            (o as GameObject)?.components.ForEach(c => Engine.Call(c, "OnDestroy"));
             Engine.Objects.Remove(o as GameObject);
         }
 
@@ -106,7 +107,7 @@ namespace UnityEngine
         public static IEnumerable<MonoBehaviour> Scripts() =>
             Objects.ToList().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>().ToList());
 
-        static void Call(MonoBehaviour script, string method) =>
+        internal static void Call(Component script, string method) =>
             script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
 
         /// <summary>

@@ -95,6 +95,7 @@ public class GameTests
         Assert.EndsWith("Game over: score 2, best 2", Program.Screen());
 
         Program.Play("RestartButton");
+        Assert.Contains("Interstitial YOUR_INTERSTITIAL_AD_UNIT_ID destroyed", Printed);
         Program.Play(Tap(false));
         Assert.EndsWith("Game over: score 0, best 2", Program.Play("wait 11"));
     }
