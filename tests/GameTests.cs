@@ -196,7 +196,6 @@ public class GameTests
 
         PlayerPrefs.SetInt("AdsFree", 1);
         Program.Play("wait 0.1");
-        Assert.Contains("hidden", Printed);
-        Assert.Contains("destroyed", Printed);
+        Assert.EndsWith("hidden\nBanner YOUR_BANNER_AD_UNIT_ID destroyed\n", Printed);
     }
 }
