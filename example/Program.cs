@@ -83,7 +83,7 @@ public static class Program
 
     static GameObject Add(string name, GameObject parent, bool active = true)
     {
-        GameObject child = new GameObject(name);
+        GameObject child = new(name);
         child.transform.SetParent(parent?.transform);
         child.SetActive(active);
         return child;

@@ -170,7 +170,7 @@ namespace UnityEngine
         static System.Random random = new();
 
         public static int Range(int min, int max) => random.Next(min, max);
-        public static void InitState(int seed) => random = new System.Random(seed);
+        public static void InitState(int seed) => random = new(seed);
     }
 
     public record struct Color(float r, float g, float b);
