@@ -59,8 +59,7 @@ public class GameCenter : MonoBehaviour
 
     public void FakeScore()
     {
-        int temp = Random.Range(500, 1000);
-        HighScore_ReportScore(temp);
+        HighScore_ReportScore(Random.Range(500, 1000));
         PlayerPrefs.SetInt("Fake", 1);
     }
 
