@@ -90,7 +90,7 @@ public class GameController : MonoBehaviour {
         if (timer > 0 && gameStart && pause == false && gameOver == false)
         {
             timer = timer - Time.deltaTime;
-            GameObject.Find("UI/Timer/Text").GetComponent<Text>().text = "" + timer.ToString("00.0");
+            GameObject.Find("UI/Timer/Text").GetComponent<Text>().text = timer.ToString("00.0");
             GameObject.Find("UI/Score/Text").GetComponent<Text>().text = "" + tap;
 
             if (found <= 0)
