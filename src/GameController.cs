@@ -14,7 +14,7 @@ public class GameController : MonoBehaviour {
     public Color[] ButtonColors;
 
     private bool gameStart, gameOver, pause;
-    private int currentVal, n, found, tap, rno;
+    private int currentVal, newColor, found, tap, tileColor;
     private string txt;
 
 
@@ -36,13 +36,13 @@ public class GameController : MonoBehaviour {
         // target-colored tiles.
         for(int i = 0; i < 25; i++)
         {
-            rno = Random.Range(0, 5);
-            if (rno == currentVal)
+            tileColor = Random.Range(0, 5);
+            if (tileColor == currentVal)
             {
                 found = found + 1;
             }
 
-            GameObject.Find("Board").transform.GetChild(i).GetComponent<Image>().color = ButtonColors[rno];
+            GameObject.Find("Board").transform.GetChild(i).GetComponent<Image>().color = ButtonColors[tileColor];
             GameObject.Find("Board").transform.GetChild(i).GetComponent<Animation>().Play();
         }
     }
@@ -72,10 +72,10 @@ public class GameController : MonoBehaviour {
     public void UniqueColor(int no)
     {
         // Retries until the color is not the target; each try succeeds 4 times in 5.
-        n = Random.Range(0, 5);
-        if (n != currentVal)
+        newColor = Random.Range(0, 5);
+        if (newColor != currentVal)
         {
-            GameObject.Find("Board").transform.GetChild(no).GetComponent<Image>().color = ButtonColors[n];
+            GameObject.Find("Board").transform.GetChild(no).GetComponent<Image>().color = ButtonColors[newColor];
         }
         else
         {
